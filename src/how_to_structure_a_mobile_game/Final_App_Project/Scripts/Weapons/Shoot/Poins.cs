@@ -8,7 +8,7 @@ public partial class Poins : MonoBehaviour
 {
     public GameObject[] Point;
 
-    public Array ToUse = new Array();
+    public UnityScript.Lang.Array ToUse = new UnityScript.Lang.Array();
 
     public Enemy Enemy;
 

@@ -12,7 +12,7 @@ public partial class Seldam : MonoBehaviour
 
     public GameObject[] Point;
 
-    public Array ToUse = new Array();
+    public UnityScript.Lang.Array ToUse = new UnityScript.Lang.Array();
 
     public float dist;
 
