@@ -59,22 +59,25 @@ public static class Program
 	public static void Touch(Vector3 at, TouchPhase phase, float seconds)
 	{
 		var p = Camera.main.WorldToScreenPoint(at);
-		Input.touches = new[] { new Touch { position = new Vector2(p.x, p.y), phase = phase } };
+		Input.touches = phase == TouchPhase.Ended ? new Touch[0] : new[] { new Touch { position = new Vector2(p.x, p.y), phase = phase } };
 		Engine.Frame();
-		Input.touches[0].phase = TouchPhase.Stationary;
+		if (Input.touchCount > 0) Input.touches[0].phase = TouchPhase.Stationary;
 		Engine.Run(seconds - Engine.step);
 	}
 
 	// One typed command: touches, then the frames it takes (an enemy turn runs until the hero's turn).
+	// A held finger lifts at the next command.
 	public static void Do(string command)
 	{
 		var w = command.Split(' ', StringSplitOptions.RemoveEmptyEntries);
+		if (Input.touchCount > 0) Touch(Vector3.zero, TouchPhase.Ended, 0);
 		if (w[0] == "tap") Touch(Where(w[1]), TouchPhase.Began, Engine.step);
 		else if (w[0] == "hold") Touch(Where(w[1]), TouchPhase.Began, float.Parse(w[2]));
 		else if (w[0] == "drag")
 			for (var i = 1; i < w.Length; i++) Touch(Where(w[i]), i == 1 ? TouchPhase.Began : TouchPhase.Moved, 2 * Engine.step);
 		else if (w[0] == "wait") Engine.Run(float.Parse(w[1]));
 		else throw new FormatException();
+		if (w[0] == "hold") return;
 		Input.touches = new Touch[0];
 		Engine.Run(1);
 		var hero = Scenes.hero;
@@ -100,7 +103,7 @@ public static class Program
 				var at = ((int)Math.Round(o.transform.position.x), (int)Math.Round(o.transform.position.y));
 				var r = o.GetComponent<Runs>();
 				var e = o.GetComponent<Enemy>();
-				if (r) cells[at] = o.name + (r.weap ? "*" : "") + (Engine.objects.Any(m => m.name.StartsWith("Marker") && m.transform.parent == o.transform) ? "!" : "");
+				if (r) cells[at] = o.name + (r.weap ? "*" : "") + (r.cube.sharedMaterial == r.mat2 ? "+" : "") + (Engine.objects.Any(m => m.name.StartsWith("Marker") && m.transform.parent == o.transform) ? "!" : "");
 				else if (e) cells[at] = o.name.Substring(0, 2) + e.Heall + "/" + e.Shield;
 				else if (o.tag == "Player") cells[at] = "@";
 			}
@@ -109,7 +112,8 @@ public static class Program
 				Console.WriteLine(y.ToString().PadLeft(3) + "  " + string.Concat(Enumerable.Range(0, Scenes.W).Select(x => (cells.TryGetValue((x, y), out var c) ? c : ".").PadRight(7))));
 			var h = Scenes.hero;
 			Console.WriteLine("hero: health " + h.Heall + "/" + h.Heallconst + ", shield " + h.Shield + "/" + h.Shieldconst + ", moves " + h.Active + "/" + h.Activeconst + (h.Turn ? ", your turn" : "")
-				+ (h.weap ? ", weapon " + h.selslot.name : "") + (h.skill ? ", skill" : "") + "; slots: " + string.Join(" ", h.slot.Where(s => s.active).Select(s => s.name)));
+				+ (h.weap ? ", weapon " + h.selslot.name : "") + (h.skill ? ", skill" : "") + "; slots: " + string.Join(" ", h.slot.Where(s => s.active).Select(s => s.GetComponent<weapon>())
+				.Select(w => w.name + (w.Rune ? "(rune " + w.RuneS : "(-" + w.DamS + "/-" + w.DamH) + ", cost " + w.Active + ")")));
 			foreach (var e in GameObject.FindGameObjectsWithTag("enemy").Select(o => o.GetComponent<Enemy>()))
 				Console.WriteLine("  " + e.name + " at " + e.transform.position.x + "," + e.transform.position.y + ": health " + e.Heall + ", shield " + e.Shield + ", next " + e.WaitM.text);
 		}

@@ -109,7 +109,7 @@ public static class Scenes
 		w.Active = cost;
 		w.Rune = rune != null;
 		w.Runepref = rune;
-		w.RuneS = "Z";
+		w.RuneS = "T";
 		w.Sorce = go.AddComponent<AudioSource>();
 		w.clip = new AudioClip { name = "shot", length = 1 };
 		w.Select = Off(Make("Select", go.transform.position, go));

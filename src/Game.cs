@@ -70,7 +70,7 @@ public IEnumerator EnamyTurn() {
 if(enemy.Length > 0)TE.active = true;
 	if (enemy.Length < caunt ) {
 		//Spawn Enemy
-		if(enemy.Length > 0)if(waittoSpawn == 0){ //Spawn Check
+		if(waittoSpawn == 0){ //Spawn Check
 			if (cauntSpawn > 0) {
 				var r = Random.Range(0,enemyP.Length);
 				var en = (GameObject)Instantiate (enemyP[r], Point[spawnP].transform.position, transform.rotation);
@@ -96,7 +96,7 @@ if(enemy.Length > 0)TE.active = true;
 		}
 player.Turn = false;
 	player.zone.active = false;
-	if(enemy.Length > 0) if(enemy[0] == null)StartCoroutine(PlayerTurn());else{yield return new WaitForSeconds(1);TE.active =false;enemy[0].BroadcastMessage("AI");}else StartCoroutine(PlayerTurn());
+	if(enemy.Length > 0) if(enemy[0] == null)StartCoroutine(PlayerTurn());else{yield return new WaitForSeconds(1);TE.active =false;if(enemy[0] == null)EnemyNext(); else enemy[0].BroadcastMessage("AI");}else StartCoroutine(PlayerTurn());
 	
 
 	

@@ -325,7 +325,7 @@ public class Enemy : MonoBehaviour {
 		Banner.text="muve";Banner.gameObject.active=true;
 		DamLine.active=true;
 		yield return new WaitForSeconds(0.5f);
-		if(ScriptLine.dist<=Activeconst*0.7f)
+		if(ScriptLine.dist<=Activeconst*0.7f || pointsToUse.Length==0)
 		{
 			//переместим в случайное место
 			var ischet=Random.Range(0,Point.Length);
