@@ -81,8 +81,9 @@ public static class Program
 		Input.touches = new Touch[0];
 		Engine.Run(1);
 		var hero = Scenes.hero;
-		for (var t = 0; hero && !hero.Turn && Engine.Levels.Count == loaded && t < 30000; t++) Engine.Frame();
-		Engine.Run(hero && hero.Turn ? 1 : 0);
+		var t = 0;
+		for (; hero && !hero.Turn && Engine.Levels.Count == loaded && t < 30000; t++) Engine.Frame();
+		if (t > 0) Engine.Run(1);
 	}
 
 	static string Changed(Object o, string now)

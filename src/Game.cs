@@ -135,7 +135,7 @@ if(!boss){
 		var en =(GameObject)Instantiate (enemyP[r], Point[a].transform.position, transform.rotation);
 		en.GetComponent<Enemy>().Game = gameObject.GetComponent<Game>();
 		en.transform.parent = PointS.transform;
-		Destroy(Point[a]);
+		Point[a].active = false;Destroy(Point[a]);
 		Point = GameObject.FindGameObjectsWithTag("Point");
 		enemy = GameObject.FindGameObjectsWithTag("enemy");
 	}
@@ -151,7 +151,7 @@ if(!boss){
 		var en = (GameObject)Instantiate (enemyP[r], Point[a].transform.position, transform.rotation);
 		en.GetComponent<Enemy>().Game = gameObject.GetComponent<Game>();
 		en.transform.parent = PointS.transform;
-		Destroy(Point[a]);
+		Point[a].active = false;Destroy(Point[a]);
 		Point = GameObject.FindGameObjectsWithTag("Point");
 		enemy = GameObject.FindGameObjectsWithTag("enemy");
 	}

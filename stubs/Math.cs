@@ -10,7 +10,6 @@ namespace UnityEngine
 		public Vector2(float x, float y) { this.x = x; this.y = y; }
 		public static implicit operator Vector3(Vector2 v) { return new Vector3(v.x, v.y, 0); }
 		public static implicit operator Vector2(Vector3 v) { return new Vector2(v.x, v.y); }
-		public override string ToString() { return "(" + x + ", " + y + ")"; }
 	}
 
 	[Serializable]
@@ -36,7 +35,6 @@ namespace UnityEngine
 			var d = target - current;
 			return d.magnitude <= maxDistanceDelta ? target : current + d.normalized * maxDistanceDelta;
 		}
-		public override string ToString() { return "(" + x + ", " + y + ", " + z + ")"; }
 	}
 
 	[Serializable]
@@ -106,6 +104,5 @@ namespace UnityEngine
 	{
 		public Collider collider;
 		public float distance;
-		public Transform transform { get { return collider.transform; } }
 	}
 }

@@ -44,23 +44,21 @@ namespace UnityEngine
 			return copy;
 		}
 
-		// Unity serializes public fields (and [SerializeField] ones) of plain, Object, struct and array types.
+		// Unity serializes public fields of plain, Object, struct and array types.
 		static void CopyFields(Component from, Component to, Dictionary<Object, Object> map)
 		{
-			for (var t = from.GetType(); t != typeof(Component); t = t.BaseType)
-				foreach (var f in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+			foreach (var f in from.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+			{
+				if (f.FieldType.IsClass && f.FieldType != typeof(string) && !typeof(Object).IsAssignableFrom(f.FieldType) && !f.FieldType.IsArray) continue;
+				var v = f.GetValue(from);
+				if (v is System.Array a)
 				{
-					if (!f.IsPublic && f.GetCustomAttribute<SerializeField>() == null || f.FieldType.IsClass && f.FieldType != typeof(string)
-						&& !typeof(Object).IsAssignableFrom(f.FieldType) && !f.FieldType.IsArray) continue;
-					var v = f.GetValue(from);
-					if (v is System.Array a)
-					{
-						var b = System.Array.CreateInstance(a.GetType().GetElementType(), a.Length);
-						for (var i = 0; i < a.Length; i++) b.SetValue(Map(a.GetValue(i), map), i);
-						v = b;
-					}
-					f.SetValue(to, Map(v, map));
+					var b = System.Array.CreateInstance(a.GetType().GetElementType(), a.Length);
+					for (var i = 0; i < a.Length; i++) b.SetValue(Map(a.GetValue(i), map), i);
+					v = b;
 				}
+				f.SetValue(to, Map(v, map));
+			}
 		}
 
 		static object Map(object v, Dictionary<Object, Object> map)
@@ -99,9 +97,9 @@ namespace UnityEngine
 			{
 				if (self == value) return;
 				var on = active;
-				if (!value) foreach (var s in Scripts(true)) Engine.Call(s, "OnDisable");
+				if (on && !value) foreach (var s in Scripts(true)) Engine.Call(s, "OnDisable");
 				self = value;
-				if (on && !active) Engine.Deactivated(this);
+				if (on && !active) Engine.Deactivated();
 			}
 		}
 
@@ -111,9 +109,10 @@ namespace UnityEngine
 			var c = (Component)Activator.CreateInstance(type);
 			c.gameObject = this;
 			// As from a scene file: serialized arrays and strings are empty, not null.
-			foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
-				if (c is MonoBehaviour && f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType == typeof(string)))
-					f.SetValue(c, f.FieldType.IsArray ? System.Array.CreateInstance(f.FieldType.GetElementType(), 0) : "");
+			if (c is MonoBehaviour)
+				foreach (var f in type.GetFields(BindingFlags.Instance | BindingFlags.Public))
+					if (f.GetValue(c) == null && (f.FieldType.IsArray || f.FieldType == typeof(string)))
+						f.SetValue(c, f.FieldType.IsArray ? System.Array.CreateInstance(f.FieldType.GetElementType(), 0) : "");
 			components.Add(c);
 			return c;
 		}
@@ -176,7 +175,6 @@ namespace UnityEngine
 		public WaitForSeconds(float seconds) { this.seconds = seconds; }
 	}
 
-	public class SerializeField : Attribute { }
 	public class RequireComponent : Attribute { public RequireComponent(Type type) { } }
 	public class ExecuteInEditMode : Attribute { }
 
@@ -219,9 +217,9 @@ namespace UnityEngine
 				s.started = true;
 				Call(s, "Start");
 			}
-			foreach (var s in live) Call(s, "FixedUpdate");
+			foreach (var s in live.Where(s => s.gameObject.active)) Call(s, "FixedUpdate");
 			Physics.Triggers();
-			foreach (var s in live) Call(s, "Update");
+			foreach (var s in live.Where(s => s.gameObject.active)) Call(s, "Update");
 			foreach (var c in coroutines.ToList())
 				if (c.until <= now + 1e-6 && coroutines.Contains(c) && !Step(c)) coroutines.Remove(c);
 			foreach (var go in doomed.ToList()) Kill(go);
@@ -239,12 +237,12 @@ namespace UnityEngine
 			go.self = false;
 			foreach (var c in go.components) c.destroyed = true;
 			objects.Remove(go);
-			Deactivated(go);
+			Deactivated();
 			go.transform.parent = null;
 			foreach (var c in go.transform.children.ToList()) Kill(c.gameObject);
 		}
 
-		internal static void Deactivated(GameObject go)
+		internal static void Deactivated()
 		{
 			coroutines.RemoveAll(c => !c.owner.gameObject.active);
 			foreach (var c in touching.Keys.Where(c => !c.gameObject.active).ToList()) touching.Remove(c);
@@ -308,7 +306,6 @@ namespace UnityEngine
 	public static class Time
 	{
 		public static float deltaTime { get { return Engine.step; } }
-		public static float time { get { return (float)Engine.now; } }
 	}
 
 	public static class Application
@@ -321,7 +318,6 @@ namespace UnityEngine
 		static readonly Dictionary<string, int> ints = new Dictionary<string, int>();
 		public static int GetInt(string key) { return ints.TryGetValue(key, out var v) ? v : 0; }
 		public static void SetInt(string key, int value) { ints[key] = value; }
-		public static void DeleteAll() { ints.Clear(); }
 	}
 
 	public static class Random
@@ -329,7 +325,6 @@ namespace UnityEngine
 		static System.Random random = new System.Random();
 		public static int seed { set { random = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
-		public static float Range(float min, float max) { return min + (float)random.NextDouble() * (max - min); }
 	}
 }
 

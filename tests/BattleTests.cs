@@ -33,6 +33,9 @@ public class BattleTests
 	[Fact]
 	public void BattleStartsWithEnemiesOnRunePoints()
 	{
+		UnityEngine.Random.seed = 2;
+		game = Scenes.Battle();
+		Engine.Run(0.5f);
 		Assert.Equal("on", game.Scr.GetComponent<Animation>().played);
 		var enemies = Enemies();
 		Assert.Equal(game.caunt, enemies.Length);
