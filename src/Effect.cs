@@ -13,7 +13,6 @@ public class Effect : MonoBehaviour {
 	// Летит по пути к цели
 	public void FixedUpdate () {
 		if (id < p.Length) {
-			if (p[id] == null) { id++; return; }
 			transform.position = Vector3.MoveTowards(transform.position, p[id].transform.position, 0.5f);
 			if (Vector3.Distance(transform.position, p[id].transform.position) <= 0.01f) id++;
 		} else if (enemy == null) Destroy(gameObject);
