@@ -120,7 +120,7 @@ public static class Scenes
 		return go;
 	}
 
-	static GameObject Enemy(string name, int heall, int shield, int active, int cost, Game game, GameObject ef, GameObject rune, GameObject[] drop, Material[] mats)
+	static GameObject Enemy(string name, int heall, int shield, int active, int cost, GameObject ef, GameObject rune, GameObject[] drop, Material[] mats)
 	{
 		var go = Make(name, Vector3.zero, null, "enemy", true);
 		var e = go.AddComponent<Enemy>();
@@ -260,8 +260,8 @@ public static class Scenes
 		Make("EndTurn", at + new Vector3(6, 0, 0), bar, "button", true).AddComponent<EndTurn>().Game = game;
 
 		game.enemyP = new[] { ("Goblin", 4, 0, 4, 10), ("Archer", 3, 1, 5, 12), ("Orc", 6, 2, 4, 15), ("Shaman", 4, 2, 5, 15) }
-			.Select(k => Enemy(k.Item1, k.Item2, k.Item3, k.Item4, k.Item5, game, hero.ef, point, drop, mats)).ToArray();
-		game.bossPref = Enemy(boss, 12, 4, 5, 50, game, hero.ef, point, drop, mats);
+			.Select(k => Enemy(k.Item1, k.Item2, k.Item3, k.Item4, k.Item5, hero.ef, point, drop, mats)).ToArray();
+		game.bossPref = Enemy(boss, 12, 4, 5, 50, hero.ef, point, drop, mats);
 		var e = game.bossPref.GetComponent<Enemy>();
 		if (boss == "Plague") game.bossPref.AddComponent<Plague>().Enemy = e;
 		else if (boss == "Velikan") game.bossPref.AddComponent<Velikan>().Enemy = e;
