@@ -85,6 +85,7 @@ if(enemy.Length > 0)TE.active = true;
 		}else{
 			waittoSpawn --;
 			if(waittoSpawn == 0 && cauntSpawn > 0){
+				Point = GameObject.FindGameObjectsWithTag("Point");
 				spawnP = Random.Range(0,Point.Length);
 				var p = (GameObject)Instantiate (spawnPref , Point[spawnP].transform.position, transform.rotation);
 				p.transform.parent = Point[spawnP].transform;

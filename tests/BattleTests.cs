@@ -257,6 +257,7 @@ public class BattleTests
 		var marker = Engine.objects.Single(o => o.name == "Marker(Clone)");
 		var at = marker.transform.position;
 		Assert.Equal("Point", marker.transform.parent.tag);
+		Assert.All(game.Point, p => Assert.True(p));
 		Program.Do("tap EndTurn");
 		Assert.Contains(at, Enemies().Select(e => e.transform.position));
 		Assert.Equal("-", game.waitText.text);

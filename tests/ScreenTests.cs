@@ -42,6 +42,8 @@ public class ScreenTests
 		Assert.True(tut.list[1].active && !tut.list[0].active);
 		Program.Do("tap next");
 		Program.Do("tap next");
+		Assert.True(tut.BOx.active && tut.list[3].active);
+		Program.Do("tap next");
 		Assert.False(tut.BOx.active);
 		Assert.Equal(0, tut.i);
 		Program.Do("tap tut");

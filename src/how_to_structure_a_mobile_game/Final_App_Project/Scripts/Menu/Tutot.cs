@@ -44,7 +44,7 @@ public partial class Tutot : MonoBehaviour
                     if (t == pagesEnabled)
                     {
                         list[i].active = false;
-                        if (i + 1 == list.Length - 1)
+                        if (i + 1 == list.Length)
                         {
                             list[i].active = false;
                             i = 0;
