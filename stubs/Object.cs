@@ -141,7 +141,6 @@ namespace UnityEngine
 		public Transform transform { get { return gameObject.transform; } }
 		public string tag { get { return gameObject.tag; } set { gameObject.tag = value; } }
 		public T GetComponent<T>() where T : Component { return gameObject.GetComponent<T>(); }
-		public Component GetComponent(Type type) { return gameObject.GetComponent(type); }
 		public void SendMessage(string method, object value = null) { gameObject.SendMessage(method, value); }
 		public void BroadcastMessage(string method, object value = null) { gameObject.BroadcastMessage(method, value); }
 	}
@@ -326,10 +325,4 @@ namespace UnityEngine
 		public static int seed { set { random = new System.Random(value); } }
 		public static int Range(int min, int max) { return max <= min ? min : random.Next(min, max); }
 	}
-}
-
-namespace Boo.Lang
-{
-	// Player.cs imports this namespace of UnityScript's runtime and uses none of it.
-	internal static class Builtins { }
 }

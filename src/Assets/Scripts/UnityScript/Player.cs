@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
-using Boo.Lang;
 using UnityScript.Lang;
 
 [Serializable]
@@ -18,7 +17,7 @@ public class Player : MonoBehaviour
 	public TextMesh ShieldM;
 	public TextMesh ActiveM;
 	public GameObject DieEf;
-	public bool Die = new bool();
+	public bool Die;
 	public float dist = 0;
 	public int T = 0;
 	public int g = 0;
@@ -32,15 +31,15 @@ public class Player : MonoBehaviour
 	public UnityScript.Lang.Array arr;
 	public UnityScript.Lang.Array arr1;
 	public GameObject target;
-	public bool Muve = new bool();
-	public bool Eff = new bool();
-	public bool one1 = new bool();
-	public bool one2 = new bool();
-	public bool one3 = new bool();
-	public bool one4 = new bool();
-	public bool Attack = new bool();
-	public bool onceshow = new bool();
-	public bool onceshow1 = new bool();
+	public bool Muve;
+	public bool Eff;
+	public bool one1;
+	public bool one2;
+	public bool one3;
+	public bool one4;
+	public bool Attack;
+	public bool onceshow;
+	public bool onceshow1;
 	public float t = 0;
 	public GameObject field;
 	public float wait = 0;
@@ -48,8 +47,8 @@ public class Player : MonoBehaviour
 	public Game Game;
 	public GameObject Kolo;
 	public GameObject zone;
-	public bool Run = new bool();
-	public bool tut = new bool();
+	public bool Run;
+	public bool tut;
 	public Sprite sFace;
 	public SpriteRenderer SpriteFace;
 	public bool Mode;
@@ -60,7 +59,7 @@ public class Player : MonoBehaviour
 	public TextMesh InterFEnemyS;
 	public TextMesh formul;
 	public int EnemyShield = 0;
-	public Vector2 X = new Vector2();
+	public Vector2 X;
 	public GameObject Face;
 	public GameObject ef;
 	public TextMesh DamEff;
@@ -70,17 +69,17 @@ public class Player : MonoBehaviour
 	public TextMesh H_Eff;
 	public GameObject[] slot;
 	public GameObject selslot;
-	public bool weap = new bool();
-	public bool onceweap = new bool();
-	public bool skill = new bool();
-	public bool onceskill = new bool();
+	public bool weap;
+	public bool onceweap;
+	public bool skill;
+	public bool onceskill;
 	public GameObject[] skillslot;
 	public GameObject selsskill;
 	public int skillCost = 0;
-	public bool muveonce = new bool();
+	public bool muveonce;
 	public GameObject[] p;
 	public int id = 0;
-	public Vector3 cor = new Vector3();
+	public Vector3 cor;
 	public Player()
 	{
 		arr = new UnityScript.Lang.Array();
@@ -107,7 +106,6 @@ public class Player : MonoBehaviour
 	
 	public virtual void  FixedUpdate()
 	{
-		bool on = true;
 		if (!Die)
 		{
 			HeallM.text = string.Empty + Heall;
@@ -243,8 +241,8 @@ public class Player : MonoBehaviour
 									r++;
 								}
 								GameObject s = (GameObject)GameObject.Instantiate(ef, transform.position, transform.rotation);
-								((Effect)s.GetComponent(typeof(Effect))).p = points;
-								((Effect)s.GetComponent(typeof(Effect))).enemy = enemy[0];
+								s.GetComponent<Effect>().p = points;
+								s.GetComponent<Effect>().enemy = enemy[0];
 								if (!Eff)
 								{
 									for (int x = 0; x < points.Length; x++)
@@ -315,7 +313,7 @@ public class Player : MonoBehaviour
 						{
 							for (int z = 0; z < points.Length; z++)
 							{
-								((Animation)points[z].GetComponent(typeof(Animation))).Play("Up-Down");
+								points[z].GetComponent<Animation>().Play("Up-Down");
 								points[z].BroadcastMessage("New");
 								points[z].BroadcastMessage("Loot");
 							}
@@ -371,8 +369,7 @@ public class Player : MonoBehaviour
 					Touch touch = Input.touches[0];
 					Ray ray = Camera.main.ScreenPointToRay(touch.position);
 					RaycastHit hit;
-					hit = default(RaycastHit);
-					if (one3 == on)
+					if (one3)
 					{
 						if (points.Length >= 2)
 						{
@@ -407,7 +404,7 @@ public class Player : MonoBehaviour
 					}
 					if (Physics.Raycast(ray, out hit, 100) && Mode)
 					{
-						if (one3 == on)
+						if (one3)
 						{
 							if (points.Length >= 1)
 							{
@@ -449,8 +446,8 @@ public class Player : MonoBehaviour
 									one1 = true;
 									if (weap)
 									{
-										((weapon)slot[0].gameObject.GetComponent(typeof(weapon))).Select.active = false;
-										((weapon)slot[1].GetComponent(typeof(weapon))).Select.active = false;
+										slot[0].gameObject.GetComponent<weapon>().Select.active = false;
+										slot[1].GetComponent<weapon>().Select.active = false;
 										weap = false;
 										selslot = null;
 									}
@@ -465,7 +462,7 @@ public class Player : MonoBehaviour
 									{
 										if (!onceshow1)
 										{
-											((Enemy)hit.collider.gameObject.GetComponent(typeof(Enemy))).DamLine.active = true;
+											hit.collider.gameObject.GetComponent<Enemy>().DamLine.active = true;
 											onceshow1 = true;
 										}
 										t += Time.deltaTime;
@@ -481,20 +478,20 @@ public class Player : MonoBehaviour
 								}
 								if (hit.collider.gameObject.tag == "weapon")
 								{
-									if (Active >= ((weapon)hit.collider.gameObject.GetComponent(typeof(weapon))).Active)
+									if (Active >= hit.collider.gameObject.GetComponent<weapon>().Active)
 									{
 										if (!onceweap)
 										{
-											if (weap == on)
+											if (weap)
 											{
-												((weapon)slot[0].GetComponent(typeof(weapon))).Select.active = false;
-												((weapon)slot[1].GetComponent(typeof(weapon))).Select.active = false;
+												slot[0].GetComponent<weapon>().Select.active = false;
+												slot[1].GetComponent<weapon>().Select.active = false;
 												selslot = null;
 												weap = false;
 											}
 											else
 											{
-												weapon slotWeapon = (weapon)hit.collider.gameObject.GetComponent(typeof(weapon));
+												weapon slotWeapon = hit.collider.gameObject.GetComponent<weapon>();
 												slotWeapon.Select.active = true;
 												if (!slotWeapon.Rune)
 												{
@@ -514,15 +511,15 @@ public class Player : MonoBehaviour
 										}
 									}
 								}
-								if (weap == on)
+								if (weap)
 								{
 									if (hit.collider.gameObject.tag == "enemy" || hit.collider.gameObject.tag == "Point")
 									{
-										((weapon)selslot.GetComponent(typeof(weapon))).target = hit.collider.gameObject;
+										selslot.GetComponent<weapon>().target = hit.collider.gameObject;
 										selslot.BroadcastMessage("Weapon");
-										Active -= ((weapon)selslot.gameObject.GetComponent(typeof(weapon))).Active;
-										((weapon)slot[0].GetComponent(typeof(weapon))).Select.active = false;
-										((weapon)slot[1].GetComponent(typeof(weapon))).Select.active = false;
+										Active -= selslot.gameObject.GetComponent<weapon>().Active;
+										slot[0].GetComponent<weapon>().Select.active = false;
+										slot[1].GetComponent<weapon>().Select.active = false;
 										weap = false;
 										selslot = null;
 									}
@@ -531,7 +528,7 @@ public class Player : MonoBehaviour
 								{
 									if (!onceskill)
 									{
-										if (skill == on)
+										if (skill)
 										{
 											skillslot[0].BroadcastMessage("Active", false);
 											skill = false;
@@ -588,7 +585,7 @@ public class Player : MonoBehaviour
 													arr1[arr1.length - 1] = hit.collider.gameObject;
 													hit.collider.gameObject.BroadcastMessage("Select", true);
 													enemy = (GameObject[])arr1.ToBuiltin(typeof(GameObject));
-													EnemyShield = ((Enemy)enemy[0].GetComponent(typeof(Enemy))).Shield;
+													EnemyShield = enemy[0].GetComponent<Enemy>().Shield;
 													Face.transform.position = enemy[0].transform.position;
 													Face.active = true;
 													one4 = true;
@@ -735,7 +732,7 @@ public class Player : MonoBehaviour
 						}
 						else
 						{
-							if (one3 == on)
+							if (one3)
 							{
 								if (hit.collider.gameObject.tag == "Player" || hit.collider.gameObject.tag == "null")
 								{
@@ -775,7 +772,7 @@ public class Player : MonoBehaviour
 	public virtual IEnumerator DamH(int d)
 	{
 		yield return new WaitForSeconds(0.3f);
-		((Animation)Cam.gameObject.GetComponent(typeof(Animation))).Play("Acion");
+		Cam.gameObject.GetComponent<Animation>().Play("Acion");
 		if (Shield == 0)
 		{
 			DamEff.gameObject.active = true;
@@ -808,7 +805,7 @@ public class Player : MonoBehaviour
 	public virtual IEnumerator DamS(Vector2 d)
 	{
 		yield return new WaitForSeconds(0.1f);
-		((Animation)Cam.gameObject.GetComponent(typeof(Animation))).Play("Acion");
+		Cam.gameObject.GetComponent<Animation>().Play("Acion");
 		if (Shield > 0)
 		{
 			ShEff.gameObject.active = true;
@@ -835,7 +832,7 @@ public class Player : MonoBehaviour
 	{
 		if (!Die)
 		{
-			((Animation)Game.Scr.GetComponent(typeof(Animation))).Play("Screen");
+			Game.Scr.GetComponent<Animation>().Play("Screen");
 			int x = PlayerPrefs.GetInt("Xint");
 			PlayerPrefs.SetInt("xp", (int)(Game.Score / 2 * x));
 			yield return new WaitForSeconds(0.4f);
