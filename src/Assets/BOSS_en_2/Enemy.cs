@@ -153,9 +153,9 @@ public class Enemy : MonoBehaviour {
 						{
 							Face.active=true;
 							Face.transform.position=Game.player.gameObject.transform.position;
-							var Listels=Instantiate(ef, transform.position, transform.rotation) as GameObject;
-							Listels.GetComponent<Effect>().p=pointsToUse;
-							Listels.GetComponent<Effect>().enemy=Game.player.gameObject;
+							var eff=Instantiate(ef, transform.position, transform.rotation) as GameObject;
+							eff.GetComponent<Effect>().p=pointsToUse;
+							eff.GetComponent<Effect>().enemy=Game.player.gameObject;
 							if(Game.player.Shield<Caunt)
 							{InterFEnemyH.text="-"+(Caunt-Game.player.Shield); InterFEnemyS.text="-"+Game.player.Shield;}
 							else{InterFEnemyS.text="-"+Caunt;InterFEnemyH.text="-"+0;}                    
@@ -221,9 +221,9 @@ public class Enemy : MonoBehaviour {
 						{
 							Face.active=true;
 							Face.transform.position=Game.player.gameObject.transform.position;
-							var Listels=Instantiate(ef, transform.position, transform.rotation) as GameObject;
-							Listels.GetComponent<Effect>().p=pointsToUse;
-							Listels.GetComponent<Effect>().enemy=Game.player.gameObject;
+							var eff=Instantiate(ef, transform.position, transform.rotation) as GameObject;
+							eff.GetComponent<Effect>().p=pointsToUse;
+							eff.GetComponent<Effect>().enemy=Game.player.gameObject;
 							if(Game.player.Shield>=X.x)
 							{InterFEnemyS.text="-"+X.x;InterFEnemyH.text="-"+X.y;}
 							else{InterFEnemyH.text="-"+(X.y+(X.x-Game.player.Shield));InterFEnemyS.text="-"+Game.player.Shield;}                  
@@ -328,15 +328,14 @@ public class Enemy : MonoBehaviour {
 		if(ScriptLine.dist<=Activeconst*0.7f || pointsToUse.Length==0)
 		{
 			//переместим в случайное место
-			var ischet=Random.Range(0,Point.Length);
+			var pointRand=Random.Range(0,Point.Length);
 			
 			Vector3 cor1= gameObject.transform.position;
-			Vector3 cor2=Point[ischet].transform.position;
-			cor=cor2;
+			cor=Point[pointRand].transform.position;
 			muveonce=true;
 			yield return new WaitForSeconds(0.05f);
-			Point[ischet].transform.position=cor1;
-			Point[ischet].GetComponent<Animation>().Play("Up-Down");
+			Point[pointRand].transform.position=cor1;
+			Point[pointRand].GetComponent<Animation>().Play("Up-Down");
 			Active=0;
 			yield return new WaitForSeconds(0.3f);
 			
@@ -350,14 +349,12 @@ public class Enemy : MonoBehaviour {
 			DamLine.active=true;
 			yield return new WaitForSeconds(1);
 			//переместим в место с рунами
-			var ischet=0;
 			Vector3 cor1= gameObject.transform.position;
-			Vector3 cor2=pointsToUse[ischet].transform.position;
-			cor=cor2;
+			cor=pointsToUse[0].transform.position;
 			muveonce=true;
 			yield return new WaitForSeconds(0.1f);
-			pointsToUse[ischet].transform.position=cor1;
-			pointsToUse[ischet].GetComponent<Animation>().Play("Up-Down");
+			pointsToUse[0].transform.position=cor1;
+			pointsToUse[0].GetComponent<Animation>().Play("Up-Down");
 			Active=0;
 			yield return new WaitForSeconds(0.2f);
 			
@@ -449,9 +446,8 @@ public class Enemy : MonoBehaviour {
 	}
 	public void Select(bool S) 
 	{
-		var a=true;
 		if(!Die)sel=S;
-		if(S==a) cube.sharedMaterial=mat2;
+		if(S) cube.sharedMaterial=mat2;
 		else cube.sharedMaterial=mat1;
 		
 	}
@@ -510,9 +506,9 @@ public class Enemy : MonoBehaviour {
 		{
 			Sprite.enabled=false;
 			var prefOff=Random.Range(0,Point.Length);
-			var ischet=Random.Range(0,100);
+			var dropRand=Random.Range(0,100);
 			// Предмет смерти
-			if(ischet>=51)
+			if(dropRand>=51)
 			{
 				var weapRand=Random.Range(0,2);
 				if(weapRand>=1)
