@@ -31,17 +31,15 @@ public partial class Tutot : MonoBehaviour
 
     public virtual void Update()
     {
-        bool pagesEnabled = true;
         if (Input.touchCount == 1)
         {
             Touch touch = Input.touches[0];
             Ray ray = Camera.main.ScreenPointToRay(touch.position);
             RaycastHit hit;
-            hit = new RaycastHit();
-            if (once && Physics.Raycast(ray, out hit, (float) 100))
+            if (once && Physics.Raycast(ray, out hit, 100))
             {
                 if (hit.collider.gameObject.name == "next")
-                    if (t == pagesEnabled)
+                    if (t)
                     {
                         list[i].active = false;
                         if (i + 1 == list.Length)

@@ -23,7 +23,7 @@ public partial class Poins : MonoBehaviour
     public virtual void OnDisable()
     {
         ToUse.Clear();
-        Point = ((GameObject[]) ToUse.ToBuiltin(typeof(GameObject)));
+        Point = (GameObject[]) ToUse.ToBuiltin(typeof(GameObject));
     }
 
     public virtual IEnumerator OnTriggerEnter(Collider C)
@@ -31,10 +31,10 @@ public partial class Poins : MonoBehaviour
         if (!(C.tag == "enemy" || C.tag == "DontColl" || C.tag == "Player" || C.tag == "null"))
         {
             ToUse.Add(C.gameObject);
-            Point = ((GameObject[]) ToUse.ToBuiltin(typeof(GameObject)));
+            Point = (GameObject[]) ToUse.ToBuiltin(typeof(GameObject));
             yield return new WaitForSeconds(0.1f);
-            if (!Pl) this.Enemy.Point = Point;
-            else this.Player.pointsToUse = Point;
+            if (!Pl) Enemy.Point = Point;
+            else Player.pointsToUse = Point;
             gameObject.active = false;
         }
     }

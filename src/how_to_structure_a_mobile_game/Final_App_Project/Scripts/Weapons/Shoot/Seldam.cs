@@ -32,11 +32,10 @@ public partial class Seldam : MonoBehaviour
     public virtual void OnDisable()
     {
         ToUse.Clear();
-        Point = ((GameObject[]) ToUse.ToBuiltin(typeof(GameObject)));
-        float length = -.5f;
+        Point = (GameObject[]) ToUse.ToBuiltin(typeof(GameObject));
         var value = tr.localScale;
-        value.z = length;
-        tr.localScale = (value);
+        value.z = -.5f;
+        tr.localScale = value;
         path = 0;
     }
 
@@ -47,10 +46,9 @@ public partial class Seldam : MonoBehaviour
             path += 2;
             if (!(path > 11))
             {
-                var length = -path;
                 var value = tr.localScale;
-                value.z = length;
-                tr.localScale = (value);
+                value.z = -path;
+                tr.localScale = value;
             }
         }
         else
@@ -60,10 +58,9 @@ public partial class Seldam : MonoBehaviour
             path += .5f;
             if (!(path > dist * 1.15f))
             {
-                var length = -path;
                 var value = tr.localScale;
-                value.z = length;
-                tr.localScale = (value);
+                value.z = -path;
+                tr.localScale = value;
             }
             else
             {
@@ -77,8 +74,8 @@ public partial class Seldam : MonoBehaviour
         if (!(C.tag == "enemy" || C.tag == "DontColl" || C.tag == "Player" || C.tag == "null"))
         {
             ToUse.Add(C.gameObject);
-            this.Enemy.pointsToUse = ((GameObject[]) ToUse.ToBuiltin(typeof(GameObject)));
-            yield return new WaitForSeconds((float) 1);
+            Enemy.pointsToUse = (GameObject[]) ToUse.ToBuiltin(typeof(GameObject));
+            yield return new WaitForSeconds(1);
             tr.gameObject.active = false;
         }
     }
