@@ -16,25 +16,14 @@ public class AimingButton : MonoBehaviour
 
     public void Update()
     {
-        float x = Screen.width / wid;
-        Rect t = GetComponent<GUITexture>().pixelInset;
-        t.width = x;
-        GetComponent<GUITexture>().pixelInset = t;
-        float y = Screen.height / heig;
-        Rect t2 = GetComponent<GUITexture>().pixelInset;
-        t2.height = y;
-        GetComponent<GUITexture>().pixelInset = t2;
-        float testX = Screen.width / 2 / posx;
-        Rect t1 = GetComponent<GUITexture>().pixelInset;
-        t1.x = testX;
-        GetComponent<GUITexture>().pixelInset = t1;
-        float testY = Screen.height / 2 / posy;
-        Rect t3 = GetComponent<GUITexture>().pixelInset;
-        t3.y = testY;
-        GetComponent<GUITexture>().pixelInset = t3;
+        Rect inset = GetComponent<GUITexture>().pixelInset;
+        inset.width = Screen.width / wid;
+        inset.height = Screen.height / heig;
+        inset.x = Screen.width / 2 / posx;
+        inset.y = Screen.height / 2 / posy;
+        GetComponent<GUITexture>().pixelInset = inset;
 
-        int i;
-        for (i = 0; i < Input.touchCount; i++)
+        for (int i = 0; i < Input.touchCount; i++)
         {
             Touch touch = Input.GetTouch(i);
             if (touch.phase == TouchPhase.Began && GetComponent<GUITexture>().HitTest(touch.position))

@@ -14,8 +14,8 @@ public class GUItextreg : MonoBehaviour
     public void Start()//отвечает за позиционирование текста перевода
     {
         //запоминание стартового положения текста и его размера
-        pos_X = this.GetComponent<GUIText>().pixelOffset.x;
-        pos_Y = this.GetComponent<GUIText>().pixelOffset.y;
+        pos_X = GetComponent<GUIText>().pixelOffset.x;
+        pos_Y = GetComponent<GUIText>().pixelOffset.y;
         textSize = GetComponent<GUIText>().fontSize;
         scrinWidth = Screen.width;
         scrinHeight = Screen.height;
@@ -25,12 +25,10 @@ public class GUItextreg : MonoBehaviour
         BalansHeight = 480 / scrinHeight;
 
         //двигает текст на экра
-        Vector2 offsetX = this.GetComponent<GUIText>().pixelOffset;
-        offsetX.x = pos_X / BalansWidth;
-        this.GetComponent<GUIText>().pixelOffset = offsetX;
-        Vector2 offsetY = this.GetComponent<GUIText>().pixelOffset;
-        offsetY.y = pos_Y / BalansHeight;
-        this.GetComponent<GUIText>().pixelOffset = offsetY;
+        Vector2 offset = GetComponent<GUIText>().pixelOffset;
+        offset.x = pos_X / BalansWidth;
+        offset.y = pos_Y / BalansHeight;
+        GetComponent<GUIText>().pixelOffset = offset;
 
         //изменяет размер надписи
         GetComponent<GUIText>().fontSize = (int)(textSize / BalansHeight);

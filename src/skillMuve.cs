@@ -17,19 +17,17 @@ public class skillMuve : MonoBehaviour
 
     public void Active(bool b)
     {
-        if (b == true)
+        if (b)
         {
             Color tmp = spriteR.color;
-            int aa = 1;
-            tmp.a = aa;
+            tmp.a = 1;
             spriteR.color = tmp;
             player.GetComponent<Player>().skillCost = cost;
         }
         else
         {
             Color temp = spriteR.color;
-            float tt = 0.9f;
-            temp.a = tt;
+            temp.a = 0.9f;
             spriteR.color = temp;
         }
     }
@@ -38,8 +36,7 @@ public class skillMuve : MonoBehaviour
     {
 
         Vector3 tmp = player.transform.position;
-        Vector3 Temp = target.transform.position;
-        player.transform.position = Temp;
+        player.transform.position = target.transform.position;
         Sorce.clip = clip;
         Sorce.Play();
         target.transform.position = tmp;
